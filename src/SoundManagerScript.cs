@@ -60,7 +60,7 @@ public class SoundManagerScript : MonoBehaviour {
         ballAudioSource = AddAudio(ballAudioClip, false, false, iValue);
         starAudioSource = AddAudio(starAudioClip, false, false, iValue);
         gameOverAudioSource = AddAudio(gameOverAudioClip, false, false, iValue);
-        flickAudioSource = AddAudio(flickAudioClip, false, false, 1.0f);
+        flickAudioSource = AddAudio(flickAudioClip, false, false, iValue);
         ballBounceAudioSource = AddAudio(ballBounceAudioClip, false, false, iValue);
         uiBottonAudioSource = AddAudio(uiBottonClip, false, false, iValue);
         ShaoziAudioSource = AddAudio(ShaoziClip, false, false, iValue);

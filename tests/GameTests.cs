@@ -418,7 +418,8 @@ public class GameTests : IDisposable
         PlayerPrefs.SetFloat("music", 0);
         Load();
         Assert.Contains("sound: music volume 0", Out);
-        Run("send Game Play", "wait 1", "hit Net_er");
+        Run("send Game Play", "wait 1", "send Game ClickedStart", "send Game ClickedEnd", "hit Net_er");
+        Assert.Contains("sound: flick volume 0", Out);
         Assert.Contains("sound: net volume 0", Out);
         Assert.Contains("sound: gameMusic volume 0", Out);
     }
