@@ -14,7 +14,7 @@ using DG.Tweening;
 public class Scene
 {
     /// <summary>The last two letters of a net's name: "er" is a plain hoop, the rest are bonuses.</summary>
-    public static readonly string[] BonusCodes = { "+2", "-2", "+5", "-5", "10", "ss", "sb", "ad" };
+    static readonly string[] BonusCodes = { "+2", "-2", "+5", "-5", "10", "ss", "sb", "ad" };
     static readonly string[] BonusIcons = { "Plus2", "Minus2", "Plus5", "Minus5", "Plus10", "Star", "StarBundle", "Video" };
     static readonly string[] NetFields = { "frontNetI", "frontNetII", "frontNetIII", "frontNetIV" };
 
