@@ -329,14 +329,14 @@ public class GameScript : MonoBehaviour
 
     void Start()
     {
-        // Stores the day of year of the first launch once. Later launches compare against it:
-        // first launch on day 100 and a launch on day 101 gives 1, which calls TomorrowTurnOn; a
-        // difference of 2 calls ThreeDaysTurnOn.
+        // Stores the day of the first launch once, counted in days since year 1 so that a new year
+        // does not break the count. Later launches compare against it: a launch the next day gives
+        // 1, which calls TomorrowTurnOn; a difference of 2 calls ThreeDaysTurnOn.
         if (!PlayerPrefs.HasKey("FirstLandTime")) {
-			PlayerPrefs.SetInt("FirstLandTime", System.DateTime.Now.DayOfYear);
+			PlayerPrefs.SetInt("FirstLandTime", (System.DateTime.Now - System.DateTime.MinValue).Days);
 		} else {
 			int bb = PlayerPrefs.GetInt("FirstLandTime");
-			int newData = System.DateTime.Now.DayOfYear;
+			int newData = (System.DateTime.Now - System.DateTime.MinValue).Days;
 			int Values = newData - bb;
 			if (Values == 1) {
 				Platform.TomorrowTurnOn();

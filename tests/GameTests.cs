@@ -80,7 +80,7 @@ public class GameTests : IDisposable
     [InlineData(2, "ThreeDaysTurnOn")]
     public void Launch_RemindsOneAndTwoDaysAfterTheFirstLaunch(int days, string call)
     {
-        PlayerPrefs.SetInt("FirstLandTime", DateTime.Now.DayOfYear - days);
+        PlayerPrefs.SetInt("FirstLandTime", (DateTime.Now - DateTime.MinValue).Days - days);
         Load();
         Assert.Equal(new[] { "activity: " + call }, Out.Split('\n').Where(l => l.EndsWith("TurnOn")));
     }
