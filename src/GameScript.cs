@@ -55,8 +55,8 @@ public class GameScript : MonoBehaviour
     /// </summary>
     public static bool isPatternSelected = false;
     /// <summary>
-    /// Index into patternList of the pattern on screen; the game-over tween and MoveBackPattern
-    /// both use it, so it must not change until that pattern is hidden.
+    /// Index into patternList of the pattern on screen; MoveBackPattern uses it, so it must not
+    /// change until that pattern is hidden.
     /// </summary>
     int selectIndex = 0;
 
@@ -416,8 +416,14 @@ public class GameScript : MonoBehaviour
             BestScoreText.text = bestScore.ToString();
             PlayerPrefs.SetInt("star", star);
             isGameStarted = false;
-            // Slides the pattern to pointB, then MoveBackPattern deactivates it.
-            patternList[selectIndex].transform.DOMove(pointB.transform.position, 0.5f).SetEase(Ease.OutSine).OnComplete(MoveBackPattern);
+            // Slides the pattern to pointB, then deactivates it, unless a new run has picked it again
+            // by then.
+            int overIndex = selectIndex;
+            patternList[overIndex].transform.DOMove(pointB.transform.position, 0.5f).SetEase(Ease.OutSine).OnComplete(() => {
+                if (!isGameStarted || overIndex != selectIndex) {
+                    patternList[overIndex].SetActive(false);
+                }
+            });
             SoundManagerScript.ShaoziAudioSource.Play();
             isGameFinish = true;
 
