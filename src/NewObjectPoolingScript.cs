@@ -60,14 +60,14 @@ public class NewObjectPoolingScript : MonoBehaviour
     {
         videoStarts = new List<GameObject>();
         for (int i = 0; i < videoStarAmount; i++){
-            GameObject obj = (GameObject)Instantiate(videoStar);
+            GameObject obj = Instantiate(videoStar);
             obj.SetActive(false);
             videoStarts.Add(obj);
         }
         pooledStars = new List<GameObject>();
         for(int i = 0; i < pooledStarAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(pooledStar);//Instantiate creates an object using an existing
+            GameObject obj = Instantiate(pooledStar);//Instantiate creates an object using an existing
                                                                  // object as a template. It creates a copy of the template object
                                                                  // and returns a reference to the copy; it works for GameObjects 
                                                                  //and components.
@@ -77,42 +77,42 @@ public class NewObjectPoolingScript : MonoBehaviour
         pooledPlus2s = new List<GameObject>();
         for(int i = 0; i < pooledPlus2Amount; i++)
         {
-            GameObject obj2 = (GameObject)Instantiate(pooledPlus2);
+            GameObject obj2 = Instantiate(pooledPlus2);
             obj2.SetActive(false);
             pooledPlus2s.Add(obj2);
         }
         pooledMinus2s = new List<GameObject>();
         for(int i = 0; i < pooledMinus2Amount; i++)
         {
-            GameObject obj3 = (GameObject)Instantiate(pooledMinus2);
+            GameObject obj3 = Instantiate(pooledMinus2);
             obj3.SetActive(false);
             pooledMinus2s.Add(obj3);
         }
         pooledPlus5s = new List<GameObject>();
         for (int i = 0; i < pooledPlus5Amount; i++)
         {
-            GameObject obj4 = (GameObject)Instantiate(pooledPlus5);
+            GameObject obj4 = Instantiate(pooledPlus5);
             obj4.SetActive(false);
             pooledPlus5s.Add(obj4);
         }
         pooledMinus5s = new List<GameObject>();
         for(int i = 0; i < pooledMinus5Amount; i++)
         {
-            GameObject obj5 = (GameObject)Instantiate(pooledMinus5);
+            GameObject obj5 = Instantiate(pooledMinus5);
             obj5.SetActive(false);
             pooledMinus5s.Add(obj5);
         }
         pooledPlus10s = new List<GameObject>();
         for(int i = 0; i < pooledPlus10Amount; i++)
         {
-            GameObject obj6 = (GameObject)Instantiate(pooledPlus10);
+            GameObject obj6 = Instantiate(pooledPlus10);
             obj6.SetActive(false);
             pooledPlus10s.Add(obj6);
         }
         pooledStarsBundles = new List<GameObject>();
         for(int i = 0; i < pooledStarsBundleAmount; i++)
         {
-            GameObject obj7 = (GameObject)Instantiate(pooledStarsBundle);
+            GameObject obj7 = Instantiate(pooledStarsBundle);
             obj7.SetActive(false);
             pooledStarsBundles.Add(obj7);
         }
@@ -139,7 +139,7 @@ public class NewObjectPoolingScript : MonoBehaviour
         // prefab's active state.
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(videoStar);
+            GameObject obj = Instantiate(videoStar);
             videoStarts.Add(obj);
             return obj;
         }
@@ -162,7 +162,7 @@ public class NewObjectPoolingScript : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledStar);
+            GameObject obj = Instantiate(pooledStar);
             pooledStars.Add(obj);
             return obj;
         }
@@ -185,7 +185,7 @@ public class NewObjectPoolingScript : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledPlus2);
+            GameObject obj = Instantiate(pooledPlus2);
             pooledPlus2s.Add(obj);
             return obj;
         }
@@ -206,7 +206,7 @@ public class NewObjectPoolingScript : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledMinus2);
+            GameObject obj = Instantiate(pooledMinus2);
             pooledMinus2s.Add(obj);
             return obj;
         }
@@ -228,7 +228,7 @@ public class NewObjectPoolingScript : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledPlus5);
+            GameObject obj = Instantiate(pooledPlus5);
             pooledPlus5s.Add(obj);
             return obj;
         }
@@ -249,7 +249,7 @@ public class NewObjectPoolingScript : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledMinus5);
+            GameObject obj = Instantiate(pooledMinus5);
             pooledMinus5s.Add(obj);
             return obj;
         }
@@ -270,7 +270,7 @@ public class NewObjectPoolingScript : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledPlus10);
+            GameObject obj = Instantiate(pooledPlus10);
             pooledPlus10s.Add(obj);
             return obj;
         }
@@ -291,7 +291,7 @@ public class NewObjectPoolingScript : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledStarsBundle);
+            GameObject obj = Instantiate(pooledStarsBundle);
             pooledStarsBundles.Add(obj);
             return obj;
         }

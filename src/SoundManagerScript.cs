@@ -31,7 +31,7 @@ public class SoundManagerScript : MonoBehaviour {
         
     {
 
-        AudioSource newAudio = gameObject.AddComponent<AudioSource>() as AudioSource;
+        AudioSource newAudio = gameObject.AddComponent<AudioSource>();
 
         newAudio.clip =  clip;
 
