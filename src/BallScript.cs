@@ -296,6 +296,6 @@ public class BallScript : MonoBehaviour
         bonus.SetActive(true);
         bonus.transform.parent = currentBasketNet.transform.parent.transform;
         bonus.transform.DOMove(this.starStatusGO.transform.position, 1f).SetEase(Ease.InOutCubic).OnComplete(BonusMethod);
-        GameObject m_TempObject = Instantiate(m_Reward, m_Canvas.transform);
+        Instantiate(m_Reward, m_Canvas.transform);
     }
 }
