@@ -335,13 +335,13 @@ public class GameScript : MonoBehaviour
         if (!PlayerPrefs.HasKey("FirstLandTime")) {
 			PlayerPrefs.SetInt("FirstLandTime", (System.DateTime.Now - System.DateTime.MinValue).Days);
 		} else {
-			int bb = PlayerPrefs.GetInt("FirstLandTime");
-			int newData = (System.DateTime.Now - System.DateTime.MinValue).Days;
-			int Values = newData - bb;
-			if (Values == 1) {
+			int firstDay = PlayerPrefs.GetInt("FirstLandTime");
+			int today = (System.DateTime.Now - System.DateTime.MinValue).Days;
+			int days = today - firstDay;
+			if (days == 1) {
 				Platform.TomorrowTurnOn();
 			}
-			if (Values == 2) {
+			if (days == 2) {
 				Platform.ThreeDaysTurnOn();
 			}
 		}

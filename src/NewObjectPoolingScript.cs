@@ -27,7 +27,7 @@ public class NewObjectPoolingScript : MonoBehaviour
     /// return null.
     /// </summary>
     public bool willGrow;
-    List<GameObject> videoStarts;
+    List<GameObject> videoStars;
     List<GameObject> pooledStars;//List<GameObject> game object to list to added to pooled pbject
     List<GameObject> pooledPlus2s;
     List<GameObject> pooledMinus2s;
@@ -58,11 +58,11 @@ public class NewObjectPoolingScript : MonoBehaviour
     /// </summary>
     void Start()
     {
-        videoStarts = new List<GameObject>();
+        videoStars = new List<GameObject>();
         for (int i = 0; i < videoStarAmount; i++){
             GameObject obj = Instantiate(videoStar);
             obj.SetActive(false);
-            videoStarts.Add(obj);
+            videoStars.Add(obj);
         }
         pooledStars = new List<GameObject>();
         for(int i = 0; i < pooledStarAmount; i++)
@@ -127,11 +127,11 @@ public class NewObjectPoolingScript : MonoBehaviour
     /// </summary>
     public GameObject GetVideoStarObject()
     {
-        for (int i = 0; i < videoStarts.Count; i++)
+        for (int i = 0; i < videoStars.Count; i++)
         {
-            if (!videoStarts[i].activeInHierarchy)
+            if (!videoStars[i].activeInHierarchy)
             {
-                return videoStarts[i];
+                return videoStars[i];
             }
         }
         // Pool exhausted: with willGrow a copy is added for good, e.g. five busy copies leave the
@@ -140,7 +140,7 @@ public class NewObjectPoolingScript : MonoBehaviour
         if (willGrow)
         {
             GameObject obj = Instantiate(videoStar);
-            videoStarts.Add(obj);
+            videoStars.Add(obj);
             return obj;
         }
         // Callers must handle null when the pool is full and cannot grow.
