@@ -68,9 +68,9 @@ public class NewObjectPoolingScript : MonoBehaviour
         for(int i = 0; i < pooledStarAmount; i++)
         {
             GameObject obj = Instantiate(pooledStar);//Instantiate creates an object using an existing
-                                                                 // object as a template. It creates a copy of the template object
-                                                                 // and returns a reference to the copy; it works for GameObjects 
-                                                                 //and components.
+                                                     // object as a template. It creates a copy of the template object
+                                                     // and returns a reference to the copy; it works for GameObjects 
+                                                     //and components.
             obj.SetActive(false);//not set active
             pooledStars.Add(obj);
         }
